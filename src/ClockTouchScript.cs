@@ -676,9 +676,9 @@ public class ClockTouchScript : MonoBehaviour
 	private void lotEventMove(string objName) {
 
 		eventFlash ();
-		// The integer Range excludes its upper bound, so lot is 0–10, 11 values. The shares are
-		// therefore 2/11, 3/11, 3/11 and 3/11, not the percentages in the comments.
-		float lot = UnityEngine.Random.Range (0, 11);
+		// The integer Range excludes its upper bound, so lot is 0–9, 10 values, which gives the
+		// shares in the comments.
+		float lot = UnityEngine.Random.Range (0, 10);
 
 		//20%ルが横切る
 		if (lot < 2) {

@@ -41,9 +41,9 @@ public class LanguageScript : MonoBehaviour {
 		} else if (userLang == "Korean") {
 			lang = i18nLocale.ko_KR;
 		} else if (userLang == "ChineseTraditional" || userLang == "Chinese") {
-			lang = i18nLocale.zh_CN;
-		} else if (userLang == "ChineseSimplified") {
 			lang = i18nLocale.zh_TW;
+		} else if (userLang == "ChineseSimplified") {
+			lang = i18nLocale.zh_CN;
 		} else {
 			lang = i18nLocale.en_US;
 		}
