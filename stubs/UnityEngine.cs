@@ -137,10 +137,6 @@ namespace UnityEngine {
 			set { gameObject.name = value; }
 		}
 
-		public string tag {
-			get { return gameObject.tag; }
-		}
-
 		public Transform transform {
 			get { return gameObject.transform; }
 		}
