@@ -230,12 +230,12 @@ public class AdjustTouchScript : MonoBehaviour
             }
 
             beforeHour = hour;
-            // When the minute hand passes twelve clockwise (from under 45° to over 315° in Unity's
-            // angle), the hour goes up and the hour hand snaps to the next hour mark. The mirrored
-            // block below handles moving backwards.
-            if (beginTyosinAngle < 45)
+            // When the minute hand passes twelve clockwise (from under 45° to over 315° or to 0 in
+            // Unity's angle), the hour goes up and the hour hand snaps to the next hour mark; twelve
+            // itself is the new hour. The mirrored block below handles moving backwards.
+            if (beginTyosinAngle < 45 && beginTyosinAngle != 0)
             {
-                if (Tyosin.transform.rotation.eulerAngles.z > 315)
+                if (Tyosin.transform.rotation.eulerAngles.z > 315 || Tyosin.transform.rotation.eulerAngles.z == 0)
                 {
                     hour = beforeHour + 1;
                     Tansin.transform.rotation = Quaternion.Euler(new Vector3(0, 0, beginHourAngle - 30));
@@ -244,9 +244,9 @@ public class AdjustTouchScript : MonoBehaviour
                 }
             }
 
-            if (beginTyosinAngle > 315f)
+            if (beginTyosinAngle > 315f || beginTyosinAngle == 0)
             {
-                if (Tyosin.transform.rotation.eulerAngles.z < 45)
+                if (Tyosin.transform.rotation.eulerAngles.z < 45 && Tyosin.transform.rotation.eulerAngles.z != 0)
                 {
                     hour = beforeHour - 1;
                     Tansin.transform.rotation = Quaternion.Euler(new Vector3(0, 0, beginHourAngle));
@@ -269,8 +269,8 @@ public class AdjustTouchScript : MonoBehaviour
             }
 
             // Clock minutes come from the hand angle at 6° each, truncated. For example, a Unity Z
-            // of 240 gives 120° clockwise, which is 20 minutes.
-            minutes = ((int)( 360 - Tyosin.transform.rotation.eulerAngles.z)) / 6;
+            // of 240 gives 120° clockwise, which is 20 minutes, and a Z of 0 gives minute 0.
+            minutes = ((int)( 360 - Tyosin.transform.rotation.eulerAngles.z)) / 6 % 60;
             // The sky turns half as fast as the hour hand, so one full sky turn takes 24 hours.
             Vector3 skyRotateVec = new Vector3(0, 0, (30f * hour + 0.5f * minutes) / 2);
             Sky.transform.rotation = Quaternion.Euler(skyRotateVec);
@@ -328,7 +328,7 @@ public class AdjustTouchScript : MonoBehaviour
                 }
                 readyPanel.GetComponentInChildren<Text>().text = LanguageScript.getString("ADJUST_START_T");
             }
-            timer += Time.deltaTime;
+            // countDownTimer, called after this in the same frame, advances the timer.
         }
         else
         {
@@ -386,7 +386,12 @@ public class AdjustTouchScript : MonoBehaviour
         {
             timeupPanel.SetActive(true);
             timer = 60f;
-            // Jumping straight to state 5 ends the game even in the middle of a verdict.
+            // Jumping straight to state 5 ends the game even in the middle of a verdict, so the
+            // verdict's display timer starts again for the time-up display.
+            if (playStatus == 4)
+            {
+                winDispTimer = 0;
+            }
             playStatus = 5;
             GameObject.Find("time").GetComponentInChildren<Text>().text = 0.ToString();
         }

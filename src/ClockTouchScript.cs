@@ -443,11 +443,12 @@ public class ClockTouchScript : MonoBehaviour
 		beforeHour = hour;
 
 		// The hour steps when the long hand crosses 12 between frames. Going from below 45 to
-		// above 315 means the hand went counter-clockwise in euler terms, which on this face is
-		// forward, so the hour increases and the short hand snaps to the new hour base.
-		if (beginTyosinAngle < 45) {
+		// above 315, or onto 12 itself, means the hand went counter-clockwise in euler terms,
+		// which on this face is forward, so the hour increases and the short hand snaps to the new
+		// hour base. 12 itself (angle 0) is the new hour's minute 0.
+		if (beginTyosinAngle < 45 && beginTyosinAngle != 0) {
 			//長針の角度で繰り下がりを計算。時を制御
-			if (Tyosin.transform.rotation.eulerAngles.z > 315) {
+			if (Tyosin.transform.rotation.eulerAngles.z > 315 || Tyosin.transform.rotation.eulerAngles.z == 0) {
 				hour = beforeHour + 1;
 				Tansin.transform.rotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, beginHourAngle - 30.0f));
 				beginTansinAngle = beginHourAngle - 30.0f;
@@ -455,11 +456,11 @@ public class ClockTouchScript : MonoBehaviour
 				Debug.Log("AAAbeginTyosinAngle:" + beginTyosinAngle);
 			}
 		}
-		// The opposite crossing, from above 315 to below 45, means the time went backwards, so the
-		// hour decreases.
-		if (beginTyosinAngle > 315f) {
+		// The opposite crossing, from above 315 or 12 itself to below 45, means the time went
+		// backwards, so the hour decreases.
+		if (beginTyosinAngle > 315f || beginTyosinAngle == 0) {
 			//長針の角度で繰り上がりを計算。時を制御
-			if (Tyosin.transform.rotation.eulerAngles.z < 45f) {
+			if (Tyosin.transform.rotation.eulerAngles.z < 45f && Tyosin.transform.rotation.eulerAngles.z != 0) {
 				hour = beforeHour - 1;
 				Tansin.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, beginHourAngle));
 				beginTansinAngle = beginHourAngle;
@@ -477,9 +478,8 @@ public class ClockTouchScript : MonoBehaviour
 			beforeHour = 0;
 		}
 
-		// At angle 0 this gives 360/6 = 60 and not 0, so the minutes value can read 60 at the
-		// exact hour.
-		minutes = (int)(360f - Tyosin.transform.rotation.eulerAngles.z) / 6;
+		// At angle 0 this gives 360/6 = 60, which is minute 0 of the hour.
+		minutes = (int)(360f - Tyosin.transform.rotation.eulerAngles.z) / 6 % 60;
 
 		//昼と夜の切り替え
 		if (hour >= 6 && hour <= 20) {

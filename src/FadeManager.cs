@@ -5,6 +5,8 @@ public class FadeManager : MonoBehaviour {
 	private Texture2D blackTexture;
 	private float fadeAlpha = 0.0f;
 	private bool isFading = false;    
+	private float fadeInTimer = 0.0f;
+	private float fadeOutTimer = 0.0f;
 	public void Awake() {
 
 		// The texture's colour does not matter, because OnGUI tints it black through GUI.color and
@@ -30,14 +32,16 @@ public class FadeManager : MonoBehaviour {
 	void Update () {
 		float fadeTime = 3.0f;
 		isFading = true;
-		// Each loop returns on its first pass, so every frame sets alpha to Lerp at timer 0, which
-		// is 0.
-		for (float timer = 0; timer <= fadeTime; timer += Time.deltaTime) {
-			fadeAlpha = Mathf.Lerp(0.0f, 1.0f, timer / fadeTime);            
+		// The timers are kept between frames, so each frame takes the fade one step on: to black
+		// over fadeTime, then back over fadeTime.
+		if (fadeInTimer <= fadeTime) {
+			fadeAlpha = Mathf.Lerp(0.0f, 1.0f, fadeInTimer / fadeTime);            
+			fadeInTimer += Time.deltaTime;
 			return;
 		}
-		for (float timer = 0; timer <= fadeTime; timer += Time.deltaTime) {
-			fadeAlpha = Mathf.Lerp(1.0f, 0.0f, timer / fadeTime);           
+		if (fadeOutTimer <= fadeTime) {
+			fadeAlpha = Mathf.Lerp(1.0f, 0.0f, fadeOutTimer / fadeTime);           
+			fadeOutTimer += Time.deltaTime;
 			return;
 		}
 		isFading = false;

@@ -12,7 +12,7 @@ public class AdjustGameTests {
 		Play.Fresh ();
 		int hour = Play.Start ("AdjustScene");
 		clock = Play.Clock (hour);
-		Play.Do ("call closeTutorial", "wait 2.5");
+		Play.Do ("call closeTutorial", "wait 4.25");
 	}
 
 	// Sets the hands half a minute past the question's time, give or take some minutes, and
@@ -36,10 +36,10 @@ public class AdjustGameTests {
 
 		Play.Do ("call closeTutorial", "wait 0.5");
 		Assert.Equal ("Ready...", Play.Text ("ReadyPanel"));
-		Play.Do ("wait 1.25");
+		Play.Do ("wait 2.75");
 		Assert.Equal ("Start!", Play.Text ("ReadyPanel"));
 		Assert.True (Play.Playing ("hueSound"));
-		Play.Do ("wait 0.5");
+		Play.Do ("wait 1");
 		Assert.Matches ("^(0[0-9]|1[01]):(00|30)$", Play.Text ("question"));
 		Assert.True (Play.Shown ("OkButton"));
 		Assert.Equal ("60", Play.Text ("time"));
@@ -81,6 +81,20 @@ public class AdjustGameTests {
 		Assert.Equal (right, Play.Shown ("SeikaiPanel"));
 		Assert.Equal (!right, Play.Shown ("HazurePanel"));
 		Assert.Equal (right ? "10" : "0", Play.Text ("point"));
+	}
+
+	// The minute hand snapped back onto twelve from ten past stands at the hour itself, and the
+	// clock goes on from there.
+	[Fact]
+	public void HandSnappedBackOntoTwelveIsOnTheHour () {
+		StartGame ();
+		int hourAsked = int.Parse (Play.Text ("question").Substring (0, 2)) * 60;
+		Play.Turn (((hourAsked + 10 - clock) % 720f + 720f) % 720f);
+		Play.Do ("mouse tyosin", "mouse 0 1", "release");
+		clock = hourAsked;
+
+		Answer (0);
+		Assert.True (Play.Shown ("SeikaiPanel"));
 	}
 
 	[Theory]

@@ -153,6 +153,21 @@ public class FreeClockTests {
 		Assert.Equal ("It's daytime: 01:55", Play.Text ("fukidasi"));
 	}
 
+	// Twelve on the minute hand is minute 0 of the hour, whichever way the hand comes to it.
+	[Fact]
+	public void MinuteHandAtTwelveIsTheHourItself () {
+		StartClock ();
+		TurnTo (13, 55);
+
+		Play.Do ("mouse tyosin", "mouse 0 1", "release", "click kuwa");
+		Assert.Equal ("It's daytime: 02:00", Play.Text ("fukidasi"));
+
+		Play.Do ("click kuwa");
+		Play.Turn (5);
+		Play.Do ("mouse tyosin", "mouse 0 1", "release", "click kuwa");
+		Assert.Equal ("It's daytime: 02:00", Play.Text ("fukidasi"));
+	}
+
 	[Fact]
 	public void KuwaClickShowsAndHidesTheBubble () {
 		StartClock ();

@@ -102,12 +102,17 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void FadeOverlayIsDrawnOverTheScreenEveryFrame () {
+	public void FadeOverlayFadesToBlackAndBack () {
 		Play.Fresh ();
 		Play.Start ("MenuScene");
-		Play.Do ("wait 1");
+		Play.Do ("wait 1.5");
+		Assert.Equal (0f, GUI.drawn.Value.r);
+		Assert.Equal (0.5f, GUI.drawn.Value.a, 1);
 
-		Assert.Equal (new Color (0f, 0f, 0f, 0f), GUI.drawn);
+		Play.Do ("wait 1.5");
+		Assert.Equal (1f, GUI.drawn.Value.a, 1);
+		Play.Do ("wait 3.1");
+		Assert.Equal (0f, GUI.drawn.Value.a, 1);
 	}
 }
 

@@ -58,10 +58,9 @@ static class Play {
 		return (360f - GameObject.Find ("tyosin").transform.rotation.eulerAngles.z) % 360f;
 	}
 
-	// The time as the scripts count it, in minutes from 0:00: the hand straight up is the 60th
-	// minute of the hour before.
+	// The time as the scripts count it, in minutes from 0:00.
 	public static float Clock (int hour) {
-		return hour * 60 + (HandAngle () == 0f ? 60f : HandAngle () / 6f);
+		return hour * 60 + HandAngle () / 6f;
 	}
 
 	// Drags the minute hand forward (or back) by so many minutes, five at a time. A food that a
