@@ -478,7 +478,7 @@ public class ClockTouchScript : MonoBehaviour
 			beforeHour = 0;
 		}
 
-		// At angle 0 this gives 360/6 = 60, which is minute 0 of the hour.
+		// At angle 0 the division gives 360/6 = 60, which % 60 turns into minute 0 of the hour.
 		minutes = (int)(360f - Tyosin.transform.rotation.eulerAngles.z) / 6 % 60;
 
 		//昼と夜の切り替え
