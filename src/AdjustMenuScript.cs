@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using System.Collections.Generic;
 
 /// <summary>
 /// Level-select and records menu. A level button stores the chosen level in PlayerPrefs and blinks
@@ -99,8 +98,6 @@ public class AdjustMenuScript : MonoBehaviour
 
         // Top-three lists kept as {value, count} pairs. 99 in the value slot means "no entry yet";
         // it can never be a real hour (0-11) or minute (0-55).
-        Dictionary<int, int> tokuiArray = new Dictionary<int, int>();
-        Dictionary<int, int> nigateArray = new Dictionary<int, int>();
         int[] tokuiHour1 = new int[2] { 99, 0 };
         int[] tokuiHour2 = new int[2] { 99, 0 };
         int[] tokuiHour3 = new int[2] { 99, 0 };
