@@ -402,21 +402,21 @@ public class AdjustMenuScript : MonoBehaviour
     public void changeNigate()
     {
         GameObject tokuiPanel = GameObject.Find("TokuiPanel");
-        float p = tokuiPanel.transform.position.x;
+        float posX = tokuiPanel.transform.position.x;
 
         GameObject nigatePanel = GameObject.Find("NigatePanel");
 
         iTween.MoveTo(tokuiPanel, iTween.Hash("x", 1800f , "time", 1f));
-        iTween.MoveTo(nigatePanel, iTween.Hash("x", p, "time", 1f));
+        iTween.MoveTo(nigatePanel, iTween.Hash("x", posX, "time", 1f));
     }
 
     public void changeTokui()
     {
         GameObject tokuiPanel = GameObject.Find("TokuiPanel");
         GameObject nigatePanel = GameObject.Find("NigatePanel");
-        float p = nigatePanel.transform.position.x;
+        float posX = nigatePanel.transform.position.x;
 
-        iTween.MoveTo(tokuiPanel, iTween.Hash("x", p, "time", 1f));
+        iTween.MoveTo(tokuiPanel, iTween.Hash("x", posX, "time", 1f));
         iTween.MoveTo(nigatePanel, iTween.Hash("x", -1800f, "time", 1f));
     }
 
