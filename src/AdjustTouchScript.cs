@@ -425,12 +425,12 @@ public class AdjustTouchScript : MonoBehaviour
             int answerHourMinutes = (answerHour * 60) + answerMinutes;
             int answerHourMinutesMin = answerHourMinutes - 1;
             int answerHourMinutesMax = answerHourMinutes + 1;
-            int courseHourMinutes = ((answerHour + 12) * 60) + answerMinutes;
-            int courseHourMinutesMin = courseHourMinutes - 1;
-            int courseHourMinutesMax = courseHourMinutes + 1;
+            int pmHourMinutes = ((answerHour + 12) * 60) + answerMinutes;
+            int pmHourMinutesMin = pmHourMinutes - 1;
+            int pmHourMinutesMax = pmHourMinutes + 1;
             int currentMinutes = (hour * 60 + minutes);
             if ((currentMinutes >= answerHourMinutesMin && currentMinutes <= answerHourMinutesMax)
-                || (currentMinutes >= courseHourMinutesMin && currentMinutes <= courseHourMinutesMax))
+                || (currentMinutes >= pmHourMinutesMin && currentMinutes <= pmHourMinutesMax))
             {
                 seikaiSound.Play();
                 seikaiPanel.SetActive(true);
