@@ -134,7 +134,7 @@ public class AdjustTouchScript : MonoBehaviour
             beginTyosinAngle = Tyosin.transform.rotation.eulerAngles.z;
             if (Input.touchCount > 0)
             {
-                if (!(Input.touches[0].phase == TouchPhase.Ended))
+                if (Input.touches[0].phase != TouchPhase.Ended)
                 {
                     Vector3 pointVec = Input.touches[0].position;
                     // z=10 is the depth ScreenToWorldPoint projects to, so the hit test lands on
