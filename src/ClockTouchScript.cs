@@ -379,11 +379,11 @@ public class ClockTouchScript : MonoBehaviour
 		}
 		
 		//取得した長針の角度を0～360の間に収める
-		float beforeYAngle = Tyosin.transform.rotation.eulerAngles.z;
+		float beforeAngle = Tyosin.transform.rotation.eulerAngles.z;
 		// This converts the clockwise reading to 0–360. A zero angle stays 0, so 12 o'clock never
 		// becomes 360.
-		if (beforeYAngle != 0) {
-			beforeYAngle = 360.0f - beforeYAngle;
+		if (beforeAngle != 0) {
+			beforeAngle = 360.0f - beforeAngle;
 		}
 		
 		//長針を回転中心を軸にした角度
@@ -407,9 +407,9 @@ public class ClockTouchScript : MonoBehaviour
 		}
 
 		//取得した長針の角度を0～360の間に収める
-		float afterYAngle = Tyosin.transform.rotation.eulerAngles.z;
-		if (afterYAngle != 0) {
-			afterYAngle = 360.0f - afterYAngle;
+		float afterAngle = Tyosin.transform.rotation.eulerAngles.z;
+		if (afterAngle != 0) {
+			afterAngle = 360.0f - afterAngle;
 		}
 		
 		if (Input.GetMouseButtonUp (0)) {
@@ -417,17 +417,17 @@ public class ClockTouchScript : MonoBehaviour
 		}
 
 		// The ratchet sound plays only while the long hand angle changes from frame to frame.
-		if (beforeYAngle != afterYAngle) {
+		if (beforeAngle != afterAngle) {
 			if (!nejiSound.isPlaying)
 			//長針が動く音を再生
 				nejiSound.Play ();
 		}
-		if (beforeYAngle == afterYAngle && nejiSound.isPlaying) {
+		if (beforeAngle == afterAngle && nejiSound.isPlaying) {
 			nejiSound.Stop();
 		}
 
 		//長針が1分動くのごとに、短針を0.5度動かす
-		float t = (afterYAngle - beforeYAngle) / 12f;
+		float t = (afterAngle - beforeAngle) / 12f;
 
 
 		// A frame delta of 120 degrees or more is skipped. This covers the 359-to-0 wrap, where
